@@ -142,22 +142,28 @@ namespace KiiCorp.Cloud.Storage {
 		// Stores the fields at the object's Uri, in place of those there.
 		public void SaveAllFields (bool overwrite, KiiObjectCallback callback) {
 			Service service = Service.Load ();
-			if (!service.objects.TryGetValue (Uri.ToString (), out Record record)) {
-				callback (this, new KeyNotFoundException ("No object at " + Uri));
-				return;
+			Record record = Stored (service, callback);
+			if (record != null) {
+				record.fields = fields;
+				service.Save ();
+				callback (this, null);
 			}
-			record.fields = fields;
-			service.Save ();
-			callback (this, null);
 		}
 
 		public void Refresh (KiiObjectCallback callback) {
-			if (!Service.Load ().objects.TryGetValue (Uri.ToString (), out Record record)) {
-				callback (this, new KeyNotFoundException ("No object at " + Uri));
-				return;
+			Record record = Stored (Service.Load (), callback);
+			if (record != null) {
+				fields = record.fields;
+				callback (this, null);
 			}
-			fields = record.fields;
-			callback (this, null);
+		}
+
+		// The record at the object's Uri; for an unknown Uri, the callback fails and it gives null.
+		Record Stored (Service service, KiiObjectCallback callback) {
+			if (!service.objects.TryGetValue (Uri.ToString (), out Record record)) {
+				callback (this, new KeyNotFoundException ("No object at " + Uri));
+			}
+			return record;
 		}
 	}
 
