@@ -5,7 +5,7 @@ public class CloudUserData : MonoBehaviour {
 	public bool optional;
 	public bool loggedIN;
 	public string cloudUserName;
-	public string cloudUserPassword;
+	public string cloudUserToken;
 	public string apiKey;
 
 	// Loads what CloudUserHandler saved, where it exists.
@@ -13,7 +13,7 @@ public class CloudUserData : MonoBehaviour {
 		optional = Saved ("optional", optional);
 		loggedIN = Saved ("loggedin", loggedIN);
 		cloudUserName = Saved ("cun", cloudUserName);
-		cloudUserPassword = Saved ("cup", cloudUserPassword);
+		cloudUserToken = Saved ("cup", cloudUserToken); // the access token, saved where a password once was
 		apiKey = Saved ("apikey", apiKey);
 	}
 

@@ -26,10 +26,7 @@ public class CloudUserHandler : MonoBehaviour {
 		} else if (cud.loggedIN == true)
 		{
 			accounts.SetActive (false);
-			UserSignIN (cud.cloudUserName, cud.cloudUserPassword);
-			dialog.Hide ();
-			welcome.text = "Welcome";
-			userName.text = cud.cloudUserName;
+			UserSignIN (cud.cloudUserName, cud.cloudUserToken);
 
 		} else {
 			accounts.SetActive (true);
@@ -96,7 +93,7 @@ public class CloudUserHandler : MonoBehaviour {
 
 							KiiBucket bucket = KiiUser.CurrentUser.Bucket ("Store");
 							KiiObject obj = bucket.NewKiiObject ();
-							obj ["coins"] = "0";
+							obj ["coins"] = 0;
 
 							obj.Save ((KiiObject savedObj, Exception eCS) => {  // Do not use "obj" because you must use the object returned as an argument from "KiiObjectCallback" within the scope of the callback.
 								if (eCS != null) {
@@ -108,9 +105,9 @@ public class CloudUserHandler : MonoBehaviour {
 
 									ES2.Save (true, "clouduser?tag=loggedin" + "&encrypt=true" + "&password=ES2_PASSWORD");
 									ES2.Save (nameSU.text, "clouduser?tag=cun" + "&encrypt=true" + "&password=ES2_PASSWORD");
-									ES2.Save (passwordSU.text, "clouduser?tag=cup" + "&encrypt=true" + "&password=ES2_PASSWORD");
+									ES2.Save (KiiUser.AccessToken, "clouduser?tag=cup" + "&encrypt=true" + "&password=ES2_PASSWORD");
 
-									Debug.Log ("username and password saved");
+									Debug.Log ("username and access token saved");
 
 									Debug.Log ("coins saved");
 
@@ -147,9 +144,9 @@ public class CloudUserHandler : MonoBehaviour {
 
 				ES2.Save (true, "clouduser?tag=loggedin" + "&encrypt=true" + "&password=ES2_PASSWORD");
 				ES2.Save (nameSI.text, "clouduser?tag=cun" + "&encrypt=true" + "&password=ES2_PASSWORD");
-				ES2.Save (passwordSI.text, "clouduser?tag=cup" + "&encrypt=true" + "&password=ES2_PASSWORD");
+				ES2.Save (KiiUser.AccessToken, "clouduser?tag=cup" + "&encrypt=true" + "&password=ES2_PASSWORD");
 
-				Debug.Log ("username and password saved");
+				Debug.Log ("username and access token saved");
 
 				welcome.text = "Welcome";
 				userName.text = nameSI.text;
@@ -161,11 +158,13 @@ public class CloudUserHandler : MonoBehaviour {
 		});
 	}
 
-	public void UserSignIN(string name,string pass)
+	public void UserSignIN(string name,string token)
 	{
 		DialogHandler ("Logging in, please wait...");
-		KiiUser.LogIn (name, pass, (KiiUser loggedUser, Exception eSI) => {
+		KiiUser.LoginWithToken (token, (KiiUser loggedUser, Exception eSI) => {
 			if (eSI != null) {
+				dialog.Hide();
+				accounts.SetActive (true);
 				ToastManager.Show("Error! Please check your internet connection and user informations, then retry!", 2f, toastPanelColor, toastTextColor, toastFontSize, null);
 
 			} else {
@@ -174,11 +173,13 @@ public class CloudUserHandler : MonoBehaviour {
 
 				ES2.Save (true, "clouduser?tag=loggedin" + "&encrypt=true" + "&password=ES2_PASSWORD");
 				ES2.Save (name, "clouduser?tag=cun" + "&encrypt=true" + "&password=ES2_PASSWORD");
-				ES2.Save (pass, "clouduser?tag=cup" + "&encrypt=true" + "&password=ES2_PASSWORD");
+				ES2.Save (token, "clouduser?tag=cup" + "&encrypt=true" + "&password=ES2_PASSWORD");
 
-				Debug.Log ("username and password saved");
+				Debug.Log ("username and access token saved");
 
-			
+				welcome.text = "Welcome";
+				userName.text = name;
+				dialog.Hide();
 				ToastManager.Show("Log in Succesful! Welcome " + name, 3f, toastPanelColor, toastTextColor, toastFontSize, null);
 			}
 
@@ -193,7 +194,7 @@ public class CloudUserHandler : MonoBehaviour {
 
 		KiiObject obj = KiiObject.CreateByUri (id);
 
-		obj ["coins"] = coins; // Update coins value
+		obj ["coins"] = int.Parse (coins); // Update coins value
 
 		obj.SaveAllFields (true, (KiiObject updatedObj, Exception e) => {
 			if (e != null) {
@@ -217,7 +218,7 @@ public class CloudUserHandler : MonoBehaviour {
 		}
 
 		DialogHandler ("Operation in progress, please wait...");
-		KiiQuery query = new KiiQuery(KiiClause.GreaterThanOrEqual("coins","0"));
+		KiiQuery query = new KiiQuery(KiiClause.GreaterThanOrEqual("coins",0));
 
 		KiiBucket bucket = KiiUser.CurrentUser.Bucket ("Store");
 
@@ -230,6 +231,7 @@ public class CloudUserHandler : MonoBehaviour {
 				ToastManager.Show("Error! Please check your internet connection, then retry!", 2f, toastPanelColor, toastTextColor, toastFontSize, null);
 			} else {
 				Debug.Log ("Query success: " + result.Count + "object found");
+				dialog.Hide();
 
 				foreach (KiiObject obj in result) {
 					int tempCoins = obj.GetInt ("coins"); // Important : Always specify the value's type with KiiObject.Get***() methods. ***:type name
@@ -240,7 +242,6 @@ public class CloudUserHandler : MonoBehaviour {
 					coinsText.text = pdata.coins.ToString ();
 
 					Debug.Log (tempCoins + " succesfully restored");
-					dialog.Hide();
 					UpdateCloudUserCoins ("0");
 					ToastManager.Show("Purchases succesfully restored!", 2f, toastPanelColor, toastTextColor, toastFontSize, null);
 				}
@@ -263,7 +264,7 @@ public class CloudUserHandler : MonoBehaviour {
 	public void FindCoinsByQuerying ()
 	{
 
-			KiiQuery query = new KiiQuery(KiiClause.GreaterThanOrEqual("coins","0"));
+			KiiQuery query = new KiiQuery(KiiClause.GreaterThanOrEqual("coins",0));
 
 			KiiBucket bucket = KiiUser.CurrentUser.Bucket ("Store");
 

@@ -22,7 +22,7 @@ public class LazerRay : MonoBehaviour {
 
 			if (playersWeapon.CurrentWeaponIndex == weaponInd) {
 				instantiatedLazerRayGO = Instantiate (lazerRayGO, lazerRayPosition.position, lazerRayPosition.rotation) as GameObject;
-				instantiatedLazerRayGO.GetComponent<Rigidbody> ().AddForce (Vector3.forward * thrust);
+				instantiatedLazerRayGO.GetComponent<Rigidbody> ().AddForce (lazerRayPosition.forward * thrust);
 			}
 		}
 	}

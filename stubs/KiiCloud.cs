@@ -23,6 +23,7 @@ namespace KiiCorp.Cloud.Storage {
 	class Service {
 		public Dictionary<string, string[]> users = new Dictionary<string, string[]> (); // name: password, email, phone
 		public Dictionary<string, Record> objects = new Dictionary<string, Record> (); // uri: the object
+		public Dictionary<string, string> tokens = new Dictionary<string, string> (); // access token: user name
 		static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
 		static string FilePath => Path.Combine (Application.persistentDataPath, "kii.json");
 
@@ -36,7 +37,7 @@ namespace KiiCorp.Cloud.Storage {
 
 	class Record {
 		public string owner, bucket;
-		public Dictionary<string, string> fields;
+		public Dictionary<string, JsonElement> fields;
 	}
 
 	public class KiiUser {
@@ -45,6 +46,8 @@ namespace KiiCorp.Cloud.Storage {
 		public string Username { get; private set; }
 
 		public static KiiUser CurrentUser { get; private set; }
+
+		public static string AccessToken { get; private set; }
 
 		public static Builder BuilderWithName (string name) => new Builder { user = new KiiUser { Username = name } };
 
@@ -82,11 +85,24 @@ namespace KiiCorp.Cloud.Storage {
 		}
 
 		public static void LogIn (string name, string password, KiiUserCallback callback) {
-			if (!Service.Load ().users.TryGetValue (name, out string[] account) || account [0] != password) {
+			Service service = Service.Load ();
+			if (!service.users.TryGetValue (name, out string[] account) || account [0] != password) {
 				callback (null, new ArgumentException ("Wrong user name or password"));
 				return;
 			}
+			string token = Guid.NewGuid ().ToString ("N");
+			service.tokens [token] = name;
+			service.Save ();
+			LoginWithToken (token, callback);
+		}
+
+		public static void LoginWithToken (string token, KiiUserCallback callback) {
+			if (!Service.Load ().tokens.TryGetValue (token, out string name)) {
+				callback (null, new UnauthorizedAccessException ("Unknown access token"));
+				return;
+			}
 			CurrentUser = new KiiUser { Username = name };
+			AccessToken = token;
 			callback (CurrentUser, null);
 		}
 
@@ -118,16 +134,17 @@ namespace KiiCorp.Cloud.Storage {
 
 	public class KiiObject {
 		internal string owner, bucket;
-		internal Dictionary<string, string> fields = new Dictionary<string, string> ();
+		internal Dictionary<string, JsonElement> fields = new Dictionary<string, JsonElement> ();
 
 		public Uri Uri { get; internal set; }
 
 		public object this [string key] {
-			get => fields [key];
-			set => fields [key] = Convert.ToString (value);
+			get => fields [key].GetString ();
+			set => fields [key] = JsonSerializer.SerializeToElement (value);
 		}
 
-		public int GetInt (string key) => Convert.ToInt32 (fields [key]);
+		// Fails on a field that holds no int: the service keeps each value's type.
+		public int GetInt (string key) => fields [key].GetInt32 ();
 
 		public static KiiObject CreateByUri (Uri uri) => new KiiObject { Uri = uri };
 
@@ -168,22 +185,26 @@ namespace KiiCorp.Cloud.Storage {
 	}
 
 	public class KiiQuery {
-		internal Func<Dictionary<string, string>, bool> clause;
+		internal Func<Dictionary<string, JsonElement>, bool> clause;
 
 		public KiiQuery (KiiClause clause) {
 			this.clause = clause.test;
 		}
 	}
 
-	// Compares the stored values as stored: the game stores its numbers as strings.
+	// Numbers compare as numbers and strings as text; a value of another type never matches.
 	public class KiiClause {
-		internal Func<Dictionary<string, string>, bool> test;
+		internal Func<Dictionary<string, JsonElement>, bool> test;
 
-		public static KiiClause Equals (string key, object value) =>
-			new KiiClause { test = fields => fields.TryGetValue (key, out string stored) && stored == Convert.ToString (value) };
+		public static KiiClause Equals (string key, object value) => Compare (key, value, order => order == 0);
 
-		public static KiiClause GreaterThanOrEqual (string key, object value) =>
-			new KiiClause { test = fields => fields.TryGetValue (key, out string stored) && string.CompareOrdinal (stored, Convert.ToString (value)) >= 0 };
+		public static KiiClause GreaterThanOrEqual (string key, object value) => Compare (key, value, order => order >= 0);
+
+		static KiiClause Compare (string key, object value, Func<int, bool> holds) {
+			JsonElement given = JsonSerializer.SerializeToElement (value);
+			return new KiiClause { test = fields => fields.TryGetValue (key, out JsonElement stored) && stored.ValueKind == given.ValueKind
+				&& holds (given.ValueKind == JsonValueKind.Number ? stored.GetDouble ().CompareTo (given.GetDouble ()) : string.CompareOrdinal (stored.GetString (), given.GetString ())) };
+		}
 	}
 
 	public class KiiQueryResult<T> : List<T> {

@@ -101,8 +101,10 @@ namespace UnityEngine {
 
 	public class Transform : Component {
 		public Vector3 position;
-		public Quaternion rotation;
+		public Quaternion rotation = Quaternion.identity;
 		Transform parentTransform;
+
+		public Vector3 forward => rotation * Vector3.forward;
 
 		public Transform parent {
 			get => parentTransform;
@@ -197,7 +199,15 @@ namespace UnityEngine {
 	}
 
 	public struct Quaternion {
-		public static Quaternion identity => new Quaternion ();
+		public float x, y, z, w;
+
+		public static Quaternion identity => new Quaternion { w = 1 };
+
+		// Turns v by the rotation: v + w t + q × t, where t = 2 q × v.
+		public static Vector3 operator * (Quaternion q, Vector3 v) {
+			float tx = 2 * (q.y * v.z - q.z * v.y), ty = 2 * (q.z * v.x - q.x * v.z), tz = 2 * (q.x * v.y - q.y * v.x);
+			return new Vector3 (v.x + q.w * tx + q.y * tz - q.z * ty, v.y + q.w * ty + q.z * tx - q.x * tz, v.z + q.w * tz + q.x * ty - q.y * tx);
+		}
 	}
 
 	public struct Color {

@@ -120,13 +120,14 @@ public class LevelTests : SceneTest {
 		Assert.Empty (Host.Find ("Laser ray(Clone)"));
 		level.weapon.CurrentWeaponIndex = 1;
 		level.gun.transform.position = new Vector3 (1, 1, 1);
+		level.gun.transform.rotation = new Quaternion { y = 1 };
 		Frame (true);
 		Frame (true);
 		Frame (false);
 		GameObject[] rays = Host.Find ("Laser ray(Clone)");
 		Assert.Equal (2, rays.Length);
 		Assert.Equal (new Vector3 (1, 1, 1), rays [0].transform.position);
-		Assert.Equal (new Vector3 (0, 0, 500), rays [0].GetComponent<Rigidbody> ().velocity);
+		Assert.Equal (new Vector3 (0, 0, -500), rays [0].GetComponent<Rigidbody> ().velocity);
 	}
 
 	[Fact]

@@ -16,10 +16,10 @@ public class MenuTests : SceneTest {
 		return accounts;
 	}
 
-	static string CloudCoins (string uri) {
+	static int CloudCoins (string uri) {
 		KiiObject obj = KiiObject.CreateByUri (new Uri (uri));
 		obj.Refresh ((KiiObject refreshed, Exception e) => Assert.Null (e));
-		return (string)obj ["coins"];
+		return obj.GetInt ("coins");
 	}
 
 	static string Welcome (CloudUserHandler accounts) => accounts.welcome.text + " " + accounts.userName.text;
@@ -34,6 +34,10 @@ public class MenuTests : SceneTest {
 		Assert.False (accounts.accounts.activeSelf);
 		Assert.Equal ("Welcome ann", Welcome (accounts));
 		Assert.Contains ("Toast: Log in Succesful! Welcome ann", output.ToString ());
+		ES2.Save ("stale", "clouduser?tag=cup");
+		accounts = Menu ();
+		Assert.True (accounts.accounts.activeSelf);
+		Assert.Equal (" ", Welcome (accounts));
 	}
 
 	[Fact]
@@ -52,9 +56,9 @@ public class MenuTests : SceneTest {
 		Assert.Contains ("Toast: Registration Succesful! Welcome ann", output.ToString ());
 		Assert.Equal ("Welcome ann", Welcome (accounts));
 		Assert.False (accounts.accounts.activeSelf);
-		Assert.Equal ("0", CloudCoins (accounts.cud.apiKey));
+		Assert.Equal (0, CloudCoins (accounts.cud.apiKey));
 		Assert.Equal (accounts.cud.apiKey, ES2.Load<string> ("clouduser?tag=apikey"));
-		Assert.Equal ("pw", ES2.Load<string> ("clouduser?tag=cup"));
+		Assert.Equal (KiiUser.AccessToken, ES2.Load<string> ("clouduser?tag=cup"));
 	}
 
 	[Fact]
@@ -89,7 +93,7 @@ public class MenuTests : SceneTest {
 	public void CloudCoinsAreStoredAtTheApiKey () {
 		CloudUserHandler accounts = SignUp ("ann", "ann@mail.com");
 		accounts.UpdateCloudUserCoins ("25");
-		Assert.Equal ("25", CloudCoins (accounts.cud.apiKey));
+		Assert.Equal (25, CloudCoins (accounts.cud.apiKey));
 	}
 
 	[Fact]
@@ -99,8 +103,11 @@ public class MenuTests : SceneTest {
 		accounts.RestoreCloudUserCoins ();
 		Assert.Equal ("25", accounts.coinsText.text);
 		Assert.Equal (25, Menu ().pdata.coins);
-		Assert.Equal ("0", CloudCoins (accounts.cud.apiKey));
+		Assert.Equal (0, CloudCoins (accounts.cud.apiKey));
 		Assert.Contains ("Toast: Purchases succesfully restored!", output.ToString ());
+		KiiUser.BuilderWithName ("bob").Build ().Register ("pw", (KiiUser user, Exception e) => KiiUser.LogIn ("bob", "pw", (KiiUser bob, Exception eSI) => { }));
+		accounts.RestoreCloudUserCoins ();
+		Assert.EndsWith ("[Loading closed]\n", output.ToString ());
 	}
 
 	[Fact]
