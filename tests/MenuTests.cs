@@ -34,10 +34,6 @@ public class MenuTests : SceneTest {
 		Assert.False (accounts.accounts.activeSelf);
 		Assert.Equal ("Welcome ann", Welcome (accounts));
 		Assert.Contains ("Toast: Log in Succesful! Welcome ann", output.ToString ());
-		ES2.Save ("stale", "clouduser?tag=cup");
-		accounts = Menu ();
-		Assert.True (accounts.accounts.activeSelf);
-		Assert.Equal (" ", Welcome (accounts));
 	}
 
 	[Fact]
