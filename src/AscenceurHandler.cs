@@ -5,7 +5,7 @@ public class AscenceurHandler : MonoBehaviour {
 	
 	public Animator anim;
 	public string animationName;
-	private Transform Fensarex;
+	private Transform player;
 	public Transform teleportDestination;
 
 	// Use this for initialization
@@ -16,7 +16,7 @@ public class AscenceurHandler : MonoBehaviour {
 			anim = this.GetComponent<Animator> ();
 		}
 
-		Fensarex = GameObject.FindGameObjectWithTag ("Player").GetComponent<Transform> ();
+		player = GameObject.FindGameObjectWithTag ("Player").GetComponent<Transform> ();
 
 	}
 
@@ -36,7 +36,7 @@ public class AscenceurHandler : MonoBehaviour {
 
 	public void Teleport()
 	{
-		Fensarex.position = teleportDestination.position;
+		player.position = teleportDestination.position;
 	}
 
 }
