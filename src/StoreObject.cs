@@ -25,7 +25,6 @@ public class StoreObject : MonoBehaviour {
 			}
 
 			// Get ID of stored object
-			Uri id = obj.Uri;
 			idText.text = obj.Uri.ToString();
 
 			Debug.Log ("coins saved");
