@@ -13,7 +13,7 @@ public class GettingCurrentUser : MonoBehaviour {
 
 		// Get phone number and email stored on the server
 
-		KiiUserCallback rg = (KiiUser refreshedUser, System.Exception e) => {
+		KiiUserCallback callback = (KiiUser refreshedUser, System.Exception e) => {
 
 			if (e != null) {
 				// Error handling
@@ -22,6 +22,6 @@ public class GettingCurrentUser : MonoBehaviour {
 			}
 		};
 
-		user.Refresh (rg);
+		user.Refresh (callback);
 	}
 }

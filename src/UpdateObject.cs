@@ -25,7 +25,7 @@ public class UpdateObject : MonoBehaviour {
  		obj ["coins"] = coins.text; // Update value 
  		 
  		 
- 		KiiObjectCallback re = (KiiObject updatedObj, System.Exception e) => { 
+ 		KiiObjectCallback callback = (KiiObject updatedObj, System.Exception e) => { 
  		 
  			if (e != null) { 
  				// Error handling 
@@ -36,7 +36,7 @@ public class UpdateObject : MonoBehaviour {
  			} 
  		}; 
  		 
- 		obj.SaveAllFields (true, re); 
+ 		obj.SaveAllFields (true, callback); 
  	} 
 
 } // End class
